@@ -19,9 +19,9 @@ namespace PrintWPF.WS
 
         public async Task<respuesta> Post<respuesta>(string url, Params post, int parametros)
         {
-            // Only the value 1 builds a new body; any other value reuses whatever datos holds from
-            // an earlier call on this instance.
-            if (parametros == 1)
+            // The value 1 builds a new body; any other value reuses the body of an earlier call on
+            // this instance, or builds one when there is none yet.
+            if (parametros == 1 || datos == null)
             {
                 datos = new FormUrlEncodedContent(new[]
                 {
@@ -40,7 +40,7 @@ namespace PrintWPF.WS
             request.Headers.Add("Accept", "application/json");
             request.Headers.Add("Accept-Encoding", "identity");
 
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 HttpResponseMessage response = await client.SendAsync(request);
@@ -59,6 +59,7 @@ namespace PrintWPF.WS
                 // single quotes and fills only properties of respuesta named like those keys.
                 string error = "{ 'errorCode':'500', 'log' : '" + response.StatusCode.ToString() + "'}";
                 Console.WriteLine("post error estatus code" + response.StatusCode.ToString());
+                response.Dispose();
                 return JsonConvert.DeserializeObject<respuesta>(error);
             }
             catch (Exception ex)

@@ -75,6 +75,8 @@ public class RestTests
         await restt.Post<PreTicket.mesa>(url, new Params { source = "12", source1 = "x" }, 1);
         await restt.Post<PreTicket.mesa>(url, new Params { source = "99", source1 = "y" }, 2);
         Assert.Equal("source=12&source1=x", bodies[1]);
+        await new Restt().Post<PreTicket.mesa>(url, new Params { source = "5", source1 = "z" }, 2);
+        Assert.Equal("source=5&source1=z", bodies[2]);
     }
 
     [Fact]
